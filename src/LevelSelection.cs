@@ -29,13 +29,13 @@ public class LevelSelection : MonoBehaviour
     }
     
     /// <summary>
-    /// missionNumber is the saved zero-based level index. The check compares it with the unlocked
-    /// count, so index 1 also passes when the count is 1.
+    /// missionNumber is the saved zero-based level index, so it is open while it is below the
+    /// unlocked count, e.g. only index 0 when the count is 1.
     /// </summary>
     public void StartGame(int missionNumber)
     {
         MissionNumberV = missionNumber;
-        if (unlockLevelNum >= missionNumber)
+        if (unlockLevelNum > missionNumber)
         {
             Time.timeScale = 1;
             NextButton.SetActive(true);
@@ -46,7 +46,7 @@ public class LevelSelection : MonoBehaviour
 
     public void MissionSelected ()
     {
-        if (unlockLevelNum >= MissionNumberV)
+        if (unlockLevelNum > MissionNumberV)
         {
 
             BackButton.SetActive(false);
