@@ -585,7 +585,10 @@ public class GameManagers : MonoBehaviour
                 {
                     PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);  // unlock next level
                 }
-                LevelHandler.LevelHandler_ins.SelectedLevel = PlayerPrefs.GetInt("Selected_Levels");
+                if (Levels)
+                {
+                    LevelHandler.LevelHandler_ins.SelectedLevel = PlayerPrefs.GetInt("Selected_Levels");
+                }
                 Debug.Log("Selected Level Resume button :" + PlayerPrefs.GetInt("Selected_Levels"));
                 LevelComplete.Play();
                 MissionCompletePanel.SetActive(true);
