@@ -472,6 +472,7 @@ public class GameManagers : MonoBehaviour
         }
         else
         {
+            StopEarn = true;
             Time.timeScale = 1;
             MissionCompletePanel.SetActive(false);
             ResumeGameAfterPassangerDrop();
