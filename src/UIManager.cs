@@ -81,6 +81,7 @@ public class UIManager : MonoBehaviour
 
     public void Settingoff()
     {
+        Setting = false;
         SettingPanel.SetActive(false);
     }
 
