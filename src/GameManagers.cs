@@ -13,7 +13,7 @@ using SWS;
 public class GameManagers : MonoBehaviour
 {
     [HideInInspector]
-    public int[] Level_RemainingXP = new int[19];
+    public int[] Level_RemainingXP = new int[20];
     /// <summary>
     /// Assigned at the end of Start, so scripts that read GameIns in their own Start may see the
     /// previous scene's instance or null.
