@@ -95,7 +95,7 @@ public static class Host
         Type type = typeof(GameManagers).Assembly.GetType(parts[0]);
         if (type == null || parts.Length != 2)
         {
-            throw new InvalidOperationException("no type " + parts[0] + " (write Type.Method)");
+            throw new InvalidOperationException("write Type.Method with a script's type, not " + target);
         }
         Component component = Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType() == type);
         MethodInfo method = type.GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance);
