@@ -563,7 +563,7 @@ public class GameManagers : MonoBehaviour
     }
     /// <summary>
     /// Grants the reward only while StopEarn is true. An empty XP bar counts as a failure. On
-    /// success it earns 4000 to 4999 and advances the saved level.
+    /// success it earns 4000 to 4999 and, in level mode, advances the saved level.
     /// </summary>
     public void MissionHolder()     //After drop last passanager where is final eraning earn and for level complete and go next level panel
     {
@@ -579,15 +579,16 @@ public class GameManagers : MonoBehaviour
                 int value = UnityEngine.Random.Range(4000, 5000);
                 TotalEarning.text = value.ToString();
                 PlayerPrefs.SetInt("TotalEarning", PlayerPrefs.GetInt("TotalEarning") + value);    //Earning game total price
-                PlayerPrefs.SetInt("Selected_Levels", PlayerPrefs.GetInt("Selected_Levels") + 1);   //Selected level 
-                // Unlocks one more level only if the player was playing their furthest unlocked
-                // level, e.g. unlocked 3 with index now 3 gives 4.
-                if (PlayerPrefs.GetInt("UnlockedLevel") <= PlayerPrefs.GetInt("Selected_Levels"))   //For Level up Unlock
-                {
-                    PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);  // unlock next level
-                }
+                // Endless rounds leave the level progress as it is.
                 if (Levels)
                 {
+                    PlayerPrefs.SetInt("Selected_Levels", PlayerPrefs.GetInt("Selected_Levels") + 1);   //Selected level 
+                    // Unlocks one more level only if the player was playing their furthest unlocked
+                    // level, e.g. unlocked 3 with index now 3 gives 4.
+                    if (PlayerPrefs.GetInt("UnlockedLevel") <= PlayerPrefs.GetInt("Selected_Levels"))   //For Level up Unlock
+                    {
+                        PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);  // unlock next level
+                    }
                     LevelHandler.LevelHandler_ins.SelectedLevel = PlayerPrefs.GetInt("Selected_Levels");
                 }
                 Debug.Log("Selected Level Resume button :" + PlayerPrefs.GetInt("Selected_Levels"));

@@ -82,8 +82,8 @@ public class GameSettingsManager : MonoBehaviour
 
 
     /// <summary>
-    /// Reverts to the values loaded in Awake. gfxValue is never loaded, so Graphics is written as
-    /// 0.
+    /// Reverts to the values loaded in Awake and shows them again. gfxValue is never loaded, so
+    /// Graphics is written as 0.
     /// </summary>
     public void CancelSettings()
     {
@@ -92,6 +92,7 @@ public class GameSettingsManager : MonoBehaviour
         PlayerPrefs.SetInt("Controls", controlsValue);
         PlayerPrefs.SetInt("Sound", soundsValue);
         PlayerPrefs.SetInt("Music", musicValue);
+        CheckSettings();
     }
 
     /// <summary>

@@ -133,8 +133,7 @@ public class ScoreChecker : MonoBehaviour
                 return;
             }
 
-            // ob is only ever assigned, never cleared, so it keeps the last ITSBody found by an
-            // earlier collision.
+            // ob keeps the last ITSBody found until the penalty is re-armed in wait.
             foreach (ContactPoint point in cs.contacts)
             {
 
@@ -233,13 +232,15 @@ public class ScoreChecker : MonoBehaviour
 
 
     /// <summary>
-    /// Re-arms the penalty one second after contact ends, so a scraping exit does not count twice.
+    /// Re-arms the penalty one second after contact ends, so a scraping exit does not count twice,
+    /// and forgets the traffic body, so a later hit on anything else costs nothing.
     /// </summary>
     IEnumerator wait()
     {
 
         yield return new WaitForSeconds(1);
         IsCollision = false;
+        ob = null;
         GameManagers.GameIns.XpAnimation.gameObject.SetActive(false);
 
 

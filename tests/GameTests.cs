@@ -267,7 +267,8 @@ public class GameTests
         GameManagers game = Round(1);
         Play("hit city", "part city", "wait 1.1");
         Assert.Equal(5000, game.Level_XP);
-        Play("enter Park", "wait 2.5", "hit city", "hit city", "part city", "hit city", "wait 1.1");
+        Play(PickUp);
+        Play("hit city", "hit city", "part city", "hit city", "wait 1.1");
         Assert.Equal(4000, game.Level_XP);
         Assert.Equal("1", game.Total_HitCount.text);
         Assert.Equal(0.8f, game.XPBar.fillAmount, 3);
@@ -276,6 +277,8 @@ public class GameTests
         Assert.Equal("2", game.Total_HitCount.text);
         Assert.True(ScoreChecker.Score_ins.Emojis[1].activeSelf);
         Assert.False(ScoreChecker.Score_ins.Emojis[0].activeSelf);
+        Play("part ITSBody", "wait 1.1", "hit BusStop", "wait 1.1");   // neither a building nor traffic
+        Assert.Equal("2", game.Total_HitCount.text);
     }
 
     [Fact]
@@ -374,6 +377,8 @@ public class GameTests
         Play(DropOff);
         Assert.True(game.MissionCompletePanel.activeSelf);
         Assert.InRange(PlayerPrefs.GetInt("TotalEarning"), 4000, 4999);
+        Assert.Equal(0, PlayerPrefs.GetInt("Selected_Levels"));
+        Assert.Equal(1, PlayerPrefs.GetInt("UnlockedLevel"));
         Play("click GameManagers.NextLevel", "wait 2");
         Play(PickUp);
         Play(DropOff);
