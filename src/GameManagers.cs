@@ -63,12 +63,12 @@ public class GameManagers : MonoBehaviour
     /// <summary>
     /// Camera preset cursor for CameraSwitch, cycling 1 to 4 and then back to 1.
     /// </summary>
-    private int a = 1;
+    private int CameraPreset = 1;
     [HideInInspector]
     public int ModeSelection;
     [HideInInspector]
     public bool Levels;
-    private int x;
+    private int ExitPassengerIndex;
     [HideInInspector]
     public int Nextlevel;
 
@@ -181,7 +181,7 @@ public class GameManagers : MonoBehaviour
         for (int i = 0; i <= PickAndDrop.PickAndDrop_ins.Passanger.Length - 1; i++)
         {
             PickAndDrop.PickAndDrop_ins.Passanger[i].GetComponent<splineMove>().ExitPassengerBus();
-            x = i;
+            ExitPassengerIndex = i;
             ResumeGameAfter = true;
             StartCoroutine(PlayButtonShow());
             ExitButton.SetActive(false);
@@ -388,27 +388,27 @@ public class GameManagers : MonoBehaviour
     /// </summary>
     public void CameraSwitch()      //Imn Game camera rotation
     {
-        switch (a)
+        switch (CameraPreset)
         {
             case 1:
                 PickAndDrop.PickAndDrop_ins.Camera1.transform.position = PickAndDrop.PickAndDrop_ins.CameraNewPosition[1].transform.position;
                 PickAndDrop.PickAndDrop_ins.Camera1.transform.rotation = PickAndDrop.PickAndDrop_ins.CameraNewPosition[1].transform.rotation;
-                a++;
+                CameraPreset++;
                 break;
             case 2:
                 PickAndDrop.PickAndDrop_ins.Camera1.transform.position = PickAndDrop.PickAndDrop_ins.CameraNewPosition[2].transform.position;
                 PickAndDrop.PickAndDrop_ins.Camera1.transform.rotation = PickAndDrop.PickAndDrop_ins.CameraNewPosition[2].transform.rotation;
-                a++;
+                CameraPreset++;
                 break;
             case 3:
                 PickAndDrop.PickAndDrop_ins.Camera1.transform.position = PickAndDrop.PickAndDrop_ins.CameraNewPosition[3].transform.position;
                 PickAndDrop.PickAndDrop_ins.Camera1.transform.rotation = PickAndDrop.PickAndDrop_ins.CameraNewPosition[3].transform.rotation;
-                a++;
+                CameraPreset++;
                 break;
             case 4:
                 PickAndDrop.PickAndDrop_ins.Camera1.transform.position = PickAndDrop.PickAndDrop_ins.CameraNewPosition[0].transform.position;
                 PickAndDrop.PickAndDrop_ins.Camera1.transform.rotation = PickAndDrop.PickAndDrop_ins.CameraNewPosition[0].transform.rotation;
-                a = 1;
+                CameraPreset = 1;
                 break;
         }
     }
