@@ -231,9 +231,9 @@ public class GameManagers : MonoBehaviour
         else
         {
             yield return new WaitForSeconds(1);
-            BusStation_Ins = Instantiate(LimitLess.GameHandler_ins.BusStation, LimitLess.GameHandler_ins.PickPassangerPoint.transform.position, LimitLess.GameHandler_ins.PickPassangerPoint.transform.rotation);
+            BusStation_Ins = Instantiate(LimitLess.LimitLess_ins.BusStation, LimitLess.LimitLess_ins.PickPassangerPoint.transform.position, LimitLess.LimitLess_ins.PickPassangerPoint.transform.rotation);
             BusStation_Ins.transform.position += BusStopNewPos;
-            Destroy(LimitLess.GameHandler_ins.PickPassangerPoint);
+            Destroy(LimitLess.LimitLess_ins.PickPassangerPoint);
         }
 
     }
@@ -259,7 +259,7 @@ public class GameManagers : MonoBehaviour
         }
         else
         {
-            LimitLess.GameHandler_ins.DropPassangerSpwanPoint();
+            LimitLess.LimitLess_ins.DropPassangerSpwanPoint();
             StartCoroutine(WaitNewBusStopPos());
             Destroy(BusStation_Ins);
 
@@ -298,11 +298,11 @@ public class GameManagers : MonoBehaviour
         else
         {
             Destroy(BusStation_Ins);
-            BusStation_Ins = Instantiate(LimitLess.GameHandler_ins.BusStation, LimitLess.GameHandler_ins.RandomParkingPoint.position, LimitLess.GameHandler_ins.RandomParkingPoint.rotation);
-            BusStation_Ins.transform.position += LimitLess.GameHandler_ins.BusStopPos;
-            LimitLess.GameHandler_ins.PickPassnagerSpanwPoint();
-            LimitLess.GameHandler_ins.PickPassangerPoint.SetActive(true);
-            Destroy(LimitLess.GameHandler_ins.DropPassangerPoint);
+            BusStation_Ins = Instantiate(LimitLess.LimitLess_ins.BusStation, LimitLess.LimitLess_ins.RandomParkingPoint.position, LimitLess.LimitLess_ins.RandomParkingPoint.rotation);
+            BusStation_Ins.transform.position += LimitLess.LimitLess_ins.BusStopPos;
+            LimitLess.LimitLess_ins.PickPassnagerSpanwPoint();
+            LimitLess.LimitLess_ins.PickPassangerPoint.SetActive(true);
+            Destroy(LimitLess.LimitLess_ins.DropPassangerPoint);
         }
         // Detaches the passenger group from the old pick point before that point's replacement is
         // created later by the mode handler.

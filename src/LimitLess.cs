@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Spawns a pickup or drop point at a random transform, then one second later moves the passenger
 /// or the bus station onto it. PickAndDrop reads RandomParkingPoint and the spawned points through
-/// GameHandler_ins.
+/// LimitLess_ins.
 /// </summary>
 public class LimitLess : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class LimitLess : MonoBehaviour
     Vector3 pos = new Vector3(0, 4, -3);
     public GameObject PickPassanger;
     public GameObject DropPassanger;
-    public static LimitLess GameHandler_ins;
+    public static LimitLess LimitLess_ins;
 
     [HideInInspector]
     public bool PassangerPick;
@@ -42,7 +42,7 @@ public class LimitLess : MonoBehaviour
     void Start()
     {
         Time.timeScale = 1;
-        GameHandler_ins = this;
+        LimitLess_ins = this;
         PickPassnagerSpanwPoint();
     }
 

@@ -215,11 +215,11 @@ public class PickAndDrop : MonoBehaviour
 
             } else
             {
-                this.gameObject.transform.position = LimitLess.GameHandler_ins.RandomParkingPoint.position;
-                this.gameObject.transform.rotation = LimitLess.GameHandler_ins.RandomParkingPoint.rotation;
-                LimitLess.GameHandler_ins.Passenger.transform.parent = this.gameObject.transform;
-                LimitLess.GameHandler_ins.BusStation.transform.parent = null;
-                LimitLess.GameHandler_ins.PickPassangerPoint.SetActive(false);
+                this.gameObject.transform.position = LimitLess.LimitLess_ins.RandomParkingPoint.position;
+                this.gameObject.transform.rotation = LimitLess.LimitLess_ins.RandomParkingPoint.rotation;
+                LimitLess.LimitLess_ins.Passenger.transform.parent = this.gameObject.transform;
+                LimitLess.LimitLess_ins.BusStation.transform.parent = null;
+                LimitLess.LimitLess_ins.PickPassangerPoint.SetActive(false);
 
 
             }
@@ -255,10 +255,10 @@ public class PickAndDrop : MonoBehaviour
             } else
             {
 
-                this.gameObject.transform.position = LimitLess.GameHandler_ins.RandomParkingPoint.position;
-                this.gameObject.transform.rotation = LimitLess.GameHandler_ins.RandomParkingPoint.rotation;
-                LimitLess.GameHandler_ins.BusStation.transform.parent = GameManagers.GameIns.Passenger.transform;
-                LimitLess.GameHandler_ins.DropPassangerPoint.SetActive(false);
+                this.gameObject.transform.position = LimitLess.LimitLess_ins.RandomParkingPoint.position;
+                this.gameObject.transform.rotation = LimitLess.LimitLess_ins.RandomParkingPoint.rotation;
+                LimitLess.LimitLess_ins.BusStation.transform.parent = GameManagers.GameIns.Passenger.transform;
+                LimitLess.LimitLess_ins.DropPassangerPoint.SetActive(false);
 
             }
 

@@ -369,7 +369,7 @@ public class GameTests
     {
         LevelHandler.LevelHandler_ins = null;   // as on a fresh start
         GameManagers game = Round(0);
-        LimitLess endless = LimitLess.GameHandler_ins;
+        LimitLess endless = LimitLess.LimitLess_ins;
         Assert.False(game.TotalEarningText.gameObject.activeSelf || game.Levelno.activeSelf);
         Assert.Contains(endless.RandomParkingPoint, endless.ParkingSpawnPoint);
         Play(PickUp);
