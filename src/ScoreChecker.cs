@@ -97,7 +97,7 @@ public class ScoreChecker : MonoBehaviour
                     RemainNo = CurrentNos = CurrentNos - GameManagers.GameIns.temp_value;
                     // A StartingHealth of zero gives infinity or NaN here rather than an
                     // exception.
-                    Percent = (float)RemainNo / (float)StartingHealth;
+                    Percent = (float)RemainNo / StartingHealth;
                     GameManagers.GameIns.XPBar.fillAmount = Percent;
                     GameManagers.GameIns.XpAnimation.gameObject.SetActive(true);
                     GameManagers.GameIns.XpAnimation.SetTrigger("Play");
@@ -154,7 +154,7 @@ public class ScoreChecker : MonoBehaviour
                         m_HitCount = m_HitCount + 1;
                         GameManagers.GameIns.Level_XP = GameManagers.GameIns.Level_XP - GameManagers.GameIns.temp_value;
                         RemainNo = CurrentNos = CurrentNos - GameManagers.GameIns.temp_value;
-                        Percent = (float)RemainNo / (float)StartingHealth;
+                        Percent = (float)RemainNo / StartingHealth;
                         GameManagers.GameIns.XPBar.fillAmount = Percent;
                         GameManagers.GameIns.XpAnimation.gameObject.SetActive(true);
                         GameManagers.GameIns.XpAnimation.SetTrigger("Play");
