@@ -11,11 +11,11 @@ public class UnderLine : MonoBehaviour
 {
     void Start()
     {
-        RectTransform exitGameObject = transform as RectTransform;
+        RectTransform textTransform = transform as RectTransform;
 
-        Transform cloneGameObject = Instantiate(exitGameObject, exitGameObject.position, exitGameObject.rotation);
+        Transform cloneTransform = Instantiate(textTransform, textTransform.position, textTransform.rotation);
 
-        MonoBehaviour[] monoBehaviours = cloneGameObject.GetComponents<MonoBehaviour>();
+        MonoBehaviour[] monoBehaviours = cloneTransform.GetComponents<MonoBehaviour>();
 
         foreach (var classMonoBehaviour in monoBehaviours)
         {
@@ -29,12 +29,12 @@ public class UnderLine : MonoBehaviour
             Destroy(classMonoBehaviour);
         }
 
-        cloneGameObject.SetParent(exitGameObject.parent);
-        cloneGameObject.localScale = exitGameObject.localScale;
+        cloneTransform.SetParent(textTransform.parent);
+        cloneTransform.localScale = textTransform.localScale;
 
-        var myText = cloneGameObject.GetComponent<Text>();
+        var myText = cloneTransform.GetComponent<Text>();
 
-        myText.rectTransform.sizeDelta = exitGameObject.sizeDelta;
+        myText.rectTransform.sizeDelta = textTransform.sizeDelta;
         // "." does not match newlines, so line breaks survive, e.g. "Exit" becomes "____".
         myText.text = new Regex(".").Replace(myText.text, "_");
     }
